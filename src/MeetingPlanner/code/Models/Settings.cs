@@ -4,7 +4,7 @@ namespace MeetingPlanner.Models
 
     public class Settings : NotifiableObject
     {
-        public const string DurationInMinsPropertyName = "DurationInminutes";
+        public const string DurationInMinsPropertyName = "DurationInMins";
         public const string StartDatePropertyName = "StartDate";
         public const string EndDatePropertyName = "EndDate";
         public const string AreWeekendsIncludedPropertyName = "AreWeekendsIncluded";

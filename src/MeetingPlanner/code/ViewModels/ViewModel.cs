@@ -240,7 +240,7 @@ namespace MeetingPlanner.ViewModels
                     }
                 }
 
-                timeSlots = GetTimeSlots(availableTime, appointments);
+                timeSlots = GetTimeSlots(availableTime, selectedAppointments);
             }
 
             return timeSlots;
