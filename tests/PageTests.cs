@@ -120,7 +120,7 @@ namespace MeetingPlanner.Tests
             Assert.Equal(90U, App.ViewModel.Settings.DurationInMins);
         }
 
-        internal static void SetPeriod(DateTime start, DateTime end, bool areWeekendsIncluded)
+        private static void SetPeriod(DateTime start, DateTime end, bool areWeekendsIncluded)
         {
             App.ViewModel.Settings.StartDate = start;
             App.ViewModel.Settings.EndDate = end;
