@@ -59,7 +59,8 @@ namespace Itenso.TimePeriod
         {
             var gaps = new TimePeriodCollection();
             var gapStart = limits.Start;
-            foreach (var period in excludePeriods.Where(period => period.Start < limits.End && limits.Start < period.End).OrderBy(period => period.Start))
+            var limitsRange = new TimeRange(limits.Start, limits.End, true);
+            foreach (var period in excludePeriods.Where(limitsRange.OverlapsWith).OrderBy(period => period.Start))
             {
                 if (period.Start > gapStart)
                 {
