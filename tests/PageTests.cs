@@ -101,7 +101,7 @@ namespace MeetingPlanner.Tests
             Start();
 
             settings = App.ViewModel.Settings;
-            Assert.Equal(new object[] { 90U, DateTime.Today, DateTime.Today, true }, new object[] { settings.DurationInMins, settings.StartDate, settings.EndDate, settings.AreWeekendsIncluded });
+            Assert.Equal(new object[] { 90U, DateTime.Today.AddHours(9), DateTime.Today.AddHours(18), true }, new object[] { settings.DurationInMins, settings.StartDate, settings.EndDate, settings.AreWeekendsIncluded });
         }
 
         [Fact]

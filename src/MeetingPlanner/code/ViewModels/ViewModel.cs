@@ -101,12 +101,12 @@ namespace MeetingPlanner.ViewModels
 
                 if (Settings.StartDate < currentDate)
                 {
-                    Settings.StartDate = currentDate;
+                    Settings.StartDate = currentDate + Settings.StartDate.TimeOfDay;
                 }
 
                 if (Settings.EndDate < currentDate)
                 {
-                    Settings.EndDate = currentDate;
+                    Settings.EndDate = currentDate + Settings.EndDate.TimeOfDay;
                 }
             }
 
