@@ -13,15 +13,15 @@ namespace MeetingPlanner.Converters
 
             if (parameter != null)
             {
-                var areParametersEquals = Boolean.Parse((string)parameter);
+                var isInverted = Boolean.Parse((string)parameter);
 
                 if ((bool)value)
                 {
-                    visibility = areParametersEquals ? Visibility.Collapsed : Visibility.Visible;
+                    visibility = isInverted ? Visibility.Collapsed : Visibility.Visible;
                 }
                 else
                 {
-                    visibility = areParametersEquals ? Visibility.Visible : Visibility.Collapsed;
+                    visibility = isInverted ? Visibility.Visible : Visibility.Collapsed;
                 }
             }
             else
