@@ -218,7 +218,7 @@ namespace MeetingPlanner.ViewModels
             DateSlots.AddRange(timeSlots.GroupBy(timeSlot =>
                 {
                     var startTime = timeSlot.StartTime;
-                    return new DateTime(startTime.Year, timeSlot.StartTime.Month, timeSlot.StartTime.Day);
+                    return new DateTime(startTime.Year, startTime.Month, startTime.Day);
                 }).Select(tempDateSlot => new DateSlot(tempDateSlot)));
 
             IsFindEnded = true;
