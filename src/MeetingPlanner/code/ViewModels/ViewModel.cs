@@ -249,15 +249,15 @@ namespace MeetingPlanner.ViewModels
         [SuppressMessage("Microsoft.Readability", "CA1502:AvoidExcessiveComplexity", Justification = "No reason to complicate the code for this.")]
         private IList<TimeSlot> GetTimeSlots(TimeRange availableTimeRange, IEnumerable<Appointment> appointments)
         {
-            var busyOccupiedTimeRange = new TimePeriodCollection();
+            var busyPeriods = new TimePeriodCollection();
             foreach (var appointment in appointments)
             {
-                busyOccupiedTimeRange.Add(new TimeRange(appointment.StartTime, appointment.EndTime, false));
+                busyPeriods.Add(new TimeRange(appointment.StartTime, appointment.EndTime, false));
             }
 
             var timeCalendar = new TimeCalendar();
             var gapCalculator = new TimeGapCalculator<TimeRange>(timeCalendar);
-            var gaps = gapCalculator.GetGaps(busyOccupiedTimeRange, availableTimeRange);
+            var gaps = gapCalculator.GetGaps(busyPeriods, availableTimeRange);
             gaps.SortByStart();
 
             var tempTimeSlots = new List<TimeSlot>();
